@@ -34,7 +34,7 @@ namespace Resto.Front.Api.StandIn
 
 		public void Print(IPrinterRef printer, Document document, bool throwOnError)
 		{
-			Console.WriteLine("[" + ((Printer)printer).Name + "]" + Environment.NewLine + document.Markup);
+			Console.WriteLine(document.Markup);
 			((Printer)printer).Printed.Add(document);
 		}
 
@@ -57,7 +57,6 @@ namespace Resto.Front.Api.StandIn
 
 	public sealed class Printer : IPrinterRef
 	{
-		public string Name { get; set; }
 		public List<Document> Printed { get; } = new List<Document>();
 	}
 
