@@ -61,13 +61,18 @@ namespace Plugin.Tests
 		}
 
 		[Fact]
-		public void CopyWithTipItemPrintsThatTip()
+		public void CopyWithTipItemElsePreTipsPrintsThatTip()
 		{
-			var order = NewOrder(CardPayment(this._card, "1234"));
+			var payment = CardPayment(this._card, "1234");
+			payment.CustomData = payment.CustomData.Replace("'Fee'", "'PreTips':3,'Fee'");
+			var order = NewOrder(payment);
+			this._service.PrintPaymentReceiptForCustomer(order, payment);
 			order.Donations.Add(new PaymentItem { Type = this._card, Sum = 4 });
-			this._service.PrintPaymentReceiptForCustomer(order, order.Payments[0]);
+			this._service.PrintPaymentReceiptForCustomer(order, payment);
 
 			var printed = this.Printed();
+			Assert.Contains("left=\"TIP AMOUNT\" right=\"USD $3.00\"", printed);
+			Assert.Contains("left=\"TOTAL AMOUNT\" right=\"USD $24.50\"", printed);
 			Assert.Contains("left=\"TIP AMOUNT\" right=\"USD $4.00\"", printed);
 			Assert.Contains("left=\"TOTAL AMOUNT\" right=\"USD $25.50\"", printed);
 			Assert.DoesNotContain("TIP AMT", printed);
