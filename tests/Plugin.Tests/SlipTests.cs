@@ -80,6 +80,17 @@ namespace Plugin.Tests
 		}
 
 		[Fact]
+		public void CopyWithoutPayDataPrintsTheTipAreaAlone()
+		{
+			var order = NewOrder(new PaymentItem { Type = this._card });
+			this._service.PrintPaymentReceiptForMerchant(order, order.Payments[0]);
+
+			var printed = this.Printed();
+			Assert.Contains("TIP AMT", printed);
+			Assert.DoesNotContain("<table>", printed);
+		}
+
+		[Fact]
 		public void PaymentOfAnotherTypePrintsNothing()
 		{
 			var order = NewOrder(CardPayment(this._host.PaymentTypes[0], "1234"));

@@ -455,7 +455,7 @@ namespace Plugin.App.Services.Dejavoo
 			element.Add(new XElement("center", "________________________"));
 			element.Add(new XElement("center", "signature"));
 
-			if (tip <= 0)
+			if (tip <= 0 && additionalData != null)
 			{
 				element.Add(new XElement("np"));
 				var tipsElements = new[] { 0.15M, 0.18M, 0.20M }.SelectMany((percent) =>
