@@ -14,7 +14,7 @@ namespace Plugin.App.Processors
 	using Sdk.Attributes;
 
 	/// <summary>
-	///   Additional Fee Ppayment Processing.
+	///   Additional Fee Payment Processing.
 	/// </summary>
 	/// <seealso cref="IPaymentProcessor" />
 	[PrecreationAttribute]

@@ -92,9 +92,9 @@ namespace Plugin.App.Services.Dejavoo
 		public BeforeDoCheckActionResult GetOrderReceipt(IOrder order, IEnumerable<IPaymentItem> payments)
 		{
 			var paymentType = this._paymentsTypeService.GetCardType();
-			var plyamentItems = payments.Where(item => item.Type.Id == paymentType.Id);
+			var paymentItems = payments.Where(item => item.Type.Id == paymentType.Id);
 
-			if (!plyamentItems.Any())
+			if (!paymentItems.Any())
 			{
 				this._logger.Information("[{ModuleName}][{MethodName}] There are no payments processed by the plugin.", nameof(DejavooPrintService), nameof(GetOrderReceipt));
 				return new BeforeDoCheckActionResult();
@@ -102,29 +102,29 @@ namespace Plugin.App.Services.Dejavoo
 
 			var output = new XElement("left");
 
-			if (plyamentItems.Count() == 1)
+			if (paymentItems.Count() == 1)
 			{
-				var plyamentItem = plyamentItems.First();
-				var additionalData = this._paymentsTypeService.GetPayData(plyamentItem);
+				var paymentItem = paymentItems.First();
+				var additionalData = this._paymentsTypeService.GetPayData(paymentItem);
 
 				if (additionalData != null)
 				{
 					output.Add(new XElement("line"));
-					this.AddPaymentData(order, plyamentItem, output, additionalData);
+					this.AddPaymentData(order, paymentItem, output, additionalData);
 
-					AddTipAreaForManuallySpecifying(order, plyamentItem, additionalData, output);
+					AddTipAreaForManuallySpecifying(order, paymentItem, additionalData, output);
 				}
 			}
 			else
 			{
-				foreach (var plyamentItem in plyamentItems)
+				foreach (var paymentItem in paymentItems)
 				{
-					var additionalData = this._paymentsTypeService.GetPayData(plyamentItem);
+					var additionalData = this._paymentsTypeService.GetPayData(paymentItem);
 					output.Add(new XElement("line"));
-					this.AddPaymentData(order, plyamentItem, output, additionalData);
+					this.AddPaymentData(order, paymentItem, output, additionalData);
 
-					PrintPaymentReceiptForMerchant(order, plyamentItem);
-					PrintPaymentReceiptForCustomer(order, plyamentItem);
+					PrintPaymentReceiptForMerchant(order, paymentItem);
+					PrintPaymentReceiptForCustomer(order, paymentItem);
 				}
 			}
 
